@@ -1,0 +1,14 @@
+using MyApp.Application.Abstractions.Data.Builders;
+using MyApp.Proveidors.StdFormPlugin.Data.Requests;
+using MyApp.Proveidors.StdFormPlugin.Data.Responses;
+using MyApp.Proveidors.StdSharedPlugin.Data.Requests;
+using MyApp.Proveidors.StdSharedPlugin.Data.Responses;
+
+using Microsoft.AspNetCore.Components;
+
+namespace MyApp.Proveidors.StdFormPlugin.Components;
+
+public partial class ProveidorForm : ProveidorFormBase
+{
+    public ProveidorForm() { }
+}

@@ -1,0 +1,49 @@
+using MediatR;
+using MyApp.Application.Infrastructure.Interfaces.Commands;
+using MyApp.Common.Wrapper;
+using MyApp.Proveidors.StdFormPlugin.Data.Responses;
+
+namespace MyApp.Proveidors.StdFormPlugin.Data.Requests;
+
+public record class AltaProveidorPreuEspecialReq: IRequest<Result<AltaProveidorPreuEspecialRes>>, IFeatureReq {
+    public int CodiEmpresa {
+        get;
+        init;
+    }
+    public int CodiProveidor {
+        get;
+        init;
+    }
+    public string CodiArticle {
+        get;
+        init;
+    } = string.Empty;
+    public string ArticleProveidor {
+        get; 
+        init;
+    }
+    public decimal Preu {
+        get;
+        init;
+    }
+    public decimal DteUnit {
+        get;
+        init;
+    }
+    public decimal PorDte1 {
+        get;
+        init;
+    }
+    public decimal PorDte2 {
+        get;
+        init;
+    }
+    public DateTime DataIni {
+        get;
+        init;
+    }
+    public DateTime DataFin {
+        get;
+        init;
+    }
+}

@@ -1,0 +1,22 @@
+using MyApp.Application.Infrastructure.Interfaces.Commands;
+using MyApp.Proveidors.StdSharedPlugin.Data.Requests;
+using System;
+
+namespace MyApp.Proveidors.StdFormPlugin.Data.Responses;
+public record AltaProveidorPreuEspecialRes
+	: IAltaRes
+{
+	#region Associacio a altres entitats
+
+    public Guid Id { get; init; }
+	public ProveidorPreuEspecialPkeysReq? PkeysReq { get; init; }
+
+	#endregion
+
+	#region ResultCode
+
+	public int ResultCode { get; init; }
+	public string ResultMessage { get; init; } = string.Empty;
+
+    #endregion
+}

@@ -1,0 +1,13 @@
+using MyApp.Application.Infrastructure.Interfaces.Commands;
+
+namespace MyApp.Proveidors.StdFormPlugin.Data.Responses;
+public record ModificarProveidorRes
+: IModificarRes
+{
+	#region ResultCode
+
+	public int ResultCode { get; init; }
+	public string ResultMessage { get; init; } = string.Empty;
+
+	#endregion
+}
