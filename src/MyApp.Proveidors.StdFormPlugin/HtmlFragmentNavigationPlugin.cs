@@ -17,7 +17,7 @@ namespace MyApp.Proveidors.StdFormPlugin
                 new("TERCERS",
                     parentId:     0,
                     title:        "Proveïdors Form",
-                    name:         "proveidors_form",
+                    name:         "proveidor_form",
                     routeOptions: string.Empty),
             };
         }

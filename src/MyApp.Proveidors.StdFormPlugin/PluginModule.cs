@@ -12,6 +12,7 @@ using MyApp.Proveidors.StdFormPlugin.Data.Models;
 using MyApp.Proveidors.StdFormPlugin.Data.Requests;
 using MyApp.Proveidors.StdFormPlugin.Validators.PreusEspecials;
 using MyApp.Proveidors.StdFormPlugin.Validators.Proveidors;
+using MyApp.Proveidors.StdSharedPlugin.State;
 using MyAppExt.Db.Contexts;
 
 namespace MyApp.Proveidors.StdFormPlugin
@@ -51,6 +52,7 @@ namespace MyApp.Proveidors.StdFormPlugin
             builder.RegisterType<ProveidorPreuEspecialGridController>().As<IProveidorPreuEspecialGridController>().InstancePerDependency();
             builder.RegisterType<ProveidorPreuEspecialFormController>().As<IProveidorPreuEspecialFormController>().InstancePerDependency();
             builder.RegisterType<ProveidorPreuEspecialGridTabController>().As<IProveidorPreuEspecialGridTabController>().InstancePerDependency();
+            builder.RegisterType<ProveidorGridPageState>().As<IProveidorGridPageState>().InstancePerLifetimeScope();
 
             builder.AddFacade(ThisAssembly, ThisAssembly);
 

@@ -5,15 +5,11 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Components.Web.Virtualization;
-using Microsoft.AspNetCore.Components.WebAssembly.Http;
 using Microsoft.JSInterop;
 #pragma warning restore IDE0005 // Using directive is unnecessary
 using MyApp.BlazorComponents;
 using DevExpress.Blazor;
-using DevExpress.Blazor.Internal;
-using MyApp.BlazorComponents.Utilities;
 using Blazored.Toast;
-using Blazored.Modal;
 namespace MyApp.Proveidors.StdFormPlugin
 {
     public class _Imports : ComponentBase

@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.WebUtilities;
 using MyApp.Common.Enums;
 using MyApp.Proveidors.StdSharedPlugin.State;
-using MyApp.BlazorComponents.AppMessages;
 
 namespace MyApp.Proveidors.StdFormPlugin.Pages;
 

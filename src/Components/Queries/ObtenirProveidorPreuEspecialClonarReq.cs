@@ -7,7 +7,6 @@ using MediatR;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Logging;
-using MyApp.Application.Abstractions.Infrastructure.DbMessages;
 using MyApp.Application.Infrastructure.DbMessages;
 using MyApp.Application.Features.ProveidorPreusEspecialFeatures.Specifications;
 using MyApp.Common.Wrapper;

@@ -14,7 +14,6 @@ using MyApp.Proveidors.StdFormPlugin.Infrastructure;
 using MyApp.Proveidors.StdSharedPlugin.App.Translations;
 using Microsoft.Extensions.Localization;
 using AutoMapper;
-using MyApp.Application.Abstractions.Infrastructure.DbMessages;
 using MyApp.Application.Infrastructure.DbMessages;
 
 namespace MyApp.Proveidors.StdFormPlugin.Queries;

@@ -11,7 +11,6 @@ using MyApp.Domain.Entities;
 using MyApp.Proveidors.StdFormPlugin.Data.Responses;
 using MyApp.Proveidors.StdFormPlugin.Infrastructure;
 using MyApp.Proveidors.StdSharedPlugin.App.Translations;
-using MyApp.Application.Abstractions.Infrastructure.DbMessages;
 using MyApp.Application.Infrastructure.DbMessages;
 using MyApp.Proveidors.StdFormPlugin.Data.Requests;
 using Dotnetsvcs.Svc.Abstractions;

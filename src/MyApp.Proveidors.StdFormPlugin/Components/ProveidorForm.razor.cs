@@ -1,8 +1,6 @@
-using MyApp.Application.Abstractions.Data.Builders;
 using MyApp.Proveidors.StdFormPlugin.Data.Requests;
 using MyApp.Proveidors.StdFormPlugin.Data.Responses;
 using MyApp.Proveidors.StdSharedPlugin.Data.Requests;
-using MyApp.Proveidors.StdSharedPlugin.Data.Responses;
 
 using Microsoft.AspNetCore.Components;
 

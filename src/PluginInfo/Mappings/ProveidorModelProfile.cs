@@ -13,7 +13,7 @@ public class ProveidorModelProfile : Profile
         CreateMap<Proveidor, AltaProveidorReq>().ReverseMap();
         CreateMap<Proveidor, ModificarProveidorReq>().ReverseMap();
         CreateMap<Proveidor, ProveidorModel>();
-        CreateMap<ProveidorModel, AltaProveidorReq>();
-        CreateMap<ProveidorModel, ModificarProveidorReq>();
+        CreateMap<ProveidorModel, AltaProveidorReq>().ForMember(d => d.Ports, o => o.MapFrom(s => s.CodiPort));
+        CreateMap<ProveidorModel, ModificarProveidorReq>().ForMember(d => d.Ports, o => o.MapFrom(s => s.CodiPort));
     }
 }

@@ -6,19 +6,27 @@ using MyApp.BlazorComponents;
 using MyApp.BlazorComponents.DialogsWindows;
 using MyApp.BlazorServer.Abstractions.ViewControllers;
 using MyApp.Common.Enums;
-using MyApp.Facade.UI.Abstractions.Repository;
+using MyApp.Proveidors.StdFormPlugin.Controllers;
 using MyApp.Proveidors.StdFormPlugin.Data.Models;
 using MyApp.Proveidors.StdSharedPlugin.Data.Requests;
 
 namespace MyApp.Proveidors.StdFormPlugin.Components;
-public class ProveidorPreuEspecialGridBase : BasePluginViewGridController<IProveidorPreuEspecialRepo,
-    ProveidorPreuEspecialGrid,
-    ProveidorRootModel,
-    IEnumerable<ProveidorPreuEspecialReqResp>,
-    ProveidorPreuEspecial,
-    long,
-    ProveidorPreuEspecialPkeysReq>
+public class ProveidorPreuEspecialGridBase : ComponentBase, IDisposable
 {
+    [Inject]
+    public IProveidorPreuEspecialGridController Controller { get; set; } = default!;
+
+    [Parameter]
+    public ProveidorRootModel RootModel { get; set; } = default!;
+
+    protected override async Task OnInitializedAsync()
+    {
+        await base.OnInitializedAsync();
+        Controller.RootModel = RootModel;
+        await Controller.InitGridAsync();
+    }
+
+    public void Dispose() => Controller?.Dispose();
 }
 
 public class ProveidorPreuEspecialGrid : ProveidorPreuEspecialGridBase

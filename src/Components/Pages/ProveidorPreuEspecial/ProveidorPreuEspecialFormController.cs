@@ -1,10 +1,8 @@
 using MyApp.Application.Features.ArticleFeatures.Projections;
-using MyApp.BlazorServer.Abstractions.Services;
 using MyApp.BlazorServer.Abstractions.ViewControllers;
 using MyApp.Common.Data.Models;
 using MyApp.Common.Enums;
 using MyApp.Common.Services;
-using MyApp.Common.Services.Core;
 using MyApp.Common.Wrapper;
 using MyApp.Facade.UI.Abstractions.Infrastructure;
 using MyApp.Proveidors.StdFormPlugin.Data.Models;

@@ -1,5 +1,4 @@
 using MyApp.Application.Infrastructure.Services;
-using MyApp.BlazorServer.Abstractions.Services;
 using MyApp.BlazorServer.Abstractions.ViewControllers;
 using MyApp.Common.Data.Models;
 using MyApp.Common.Enums;

@@ -1,12 +1,9 @@
-using MyApp.Application.Abstractions.Data.Builders;
 using MyApp.Application.Infrastructure.DbMessages;
 using MyApp.Common.Wrapper;
 using MyApp.Domain.Entities;
 using MyApp.Proveidors.StdFormPlugin.Data.Requests;
 using MyApp.Proveidors.StdFormPlugin.Data.Responses;
 using MyApp.Proveidors.StdFormPlugin.Infrastructure;
-using MyApp.Proveidors.StdFormPlugin.Infrastructure.Extensions;
-using MyApp.Proveidors.StdSharedPlugin.App.Infrastructure.Extensions;
 using MyApp.Proveidors.StdSharedPlugin.App.Translations;
 using MyApp.Proveidors.StdSharedPlugin.Data.Requests;
 using System.Linq.Expressions;

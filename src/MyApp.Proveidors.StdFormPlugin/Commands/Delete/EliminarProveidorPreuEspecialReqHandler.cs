@@ -2,8 +2,6 @@ using MyApp.Application.Infrastructure.DbMessages;
 using MyApp.Proveidors.StdFormPlugin.Data.Requests;
 using MyApp.Proveidors.StdFormPlugin.Data.Responses;
 using MyApp.Proveidors.StdFormPlugin.Infrastructure;
-using MyApp.Proveidors.StdFormPlugin.Infrastructure.Extensions;
-using MyApp.Proveidors.StdSharedPlugin.App.Infrastructure.Extensions;
 using MyApp.Proveidors.StdSharedPlugin.App.Translations;
 using MyApp.Proveidors.StdSharedPlugin.Data.Requests;
 

@@ -4,16 +4,13 @@ using MyApp.Domain.Entities;
 using MyApp.Proveidors.StdFormPlugin.Data.Requests;
 using MyApp.Proveidors.StdFormPlugin.Data.Responses;
 using MyApp.Proveidors.StdFormPlugin.Infrastructure;
-using MyApp.Proveidors.StdFormPlugin.Infrastructure.Extensions;
 
 using MediatR;
 using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Logging;
 using FluentValidation;
 using MyApp.Proveidors.StdSharedPlugin.App.Translations;
-using MyApp.Application.Abstractions.Data.Builders;
 using MyApp.Proveidors.StdSharedPlugin.Data.Requests;
-using MyApp.Proveidors.StdSharedPlugin.App.Infrastructure.Extensions;
 using Dotnetsvcs.DbCtx.Abstractions;
 using System.Transactions;
 using Dotnetsvcs.DbCtx.Abstractions.Transactions;

@@ -5,7 +5,6 @@ using MyApp.Proveidors.StdFormPlugin.Components;
 using MyApp.Proveidors.StdFormPlugin.Data.Requests;
 using MyApp.Proveidors.StdFormPlugin.Data.Responses;
 using MyApp.Proveidors.StdFormPlugin.Infrastructure;
-using MyApp.Proveidors.StdFormPlugin.Infrastructure.Extensions;
 
 using MediatR;
 using Microsoft.Extensions.Localization;
@@ -13,7 +12,6 @@ using Microsoft.Extensions.Logging;
 using FluentValidation;
 using MyApp.Proveidors.StdSharedPlugin.App.Translations;
 using MyApp.Proveidors.StdSharedPlugin.Data.Requests;
-using MyApp.Proveidors.StdSharedPlugin.App.Infrastructure.Extensions;
 using Dotnetsvcs.DbCtx.Abstractions;
 using System.Transactions;
 using Dotnetsvcs.DbCtx.Abstractions.Transactions;

@@ -8,7 +8,6 @@ using MyApp.BlazorComponents.DialogsWindows;
 using MyApp.BlazorComponents.Navigation;
 using MyApp.BlazorServer.Abstractions.ViewControllers;
 using MyApp.Proveidors.StdFormPlugin.Data.Models;
-using MyApp.Proveidors.StdFormPlugin.ViewControllers;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;

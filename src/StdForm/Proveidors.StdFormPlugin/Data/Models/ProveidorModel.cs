@@ -12,7 +12,6 @@ using MyApp.Application.Infrastructure.Models;
 using MyApp.Common;
 using MyApp.Common.Enums;
 using MyApp.Domain.Entities;
-using MyApp.Application.Features.ProveidorFeatures.Projections;
 
 namespace MyApp.Proveidors.StdFormPlugin.Data.Models;
 

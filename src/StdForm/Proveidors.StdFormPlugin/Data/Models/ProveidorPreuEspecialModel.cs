@@ -1,6 +1,5 @@
 using MyApp.Application.Features.ArticleFeatures.Projections;
 using MyApp.Application.Infrastructure.Models;
-using MyApp.CommonPlugin.Domain.Entities;
 using System;
 
 namespace MyApp.Proveidors.StdFormPlugin.Data.Models;

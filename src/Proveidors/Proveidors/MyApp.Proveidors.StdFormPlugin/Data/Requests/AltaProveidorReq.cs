@@ -1,6 +1,5 @@
 using System;
 using MediatR;
-using MyApp.Application.Helpers;
 using MyApp.Application.Infrastructure.Interfaces.Commands;
 using MyApp.Common.Enums;
 using MyApp.Common.Wrapper;
