@@ -19,7 +19,8 @@ public abstract class AdsInputBase : ComponentBase
         builder.AddMultipleAttributes(3, Attributes);
         builder.AddAttribute(4, type == "checkbox" ? "checked" : "value", value);
         builder.AddAttribute(5, "readonly", readOnly);
-        builder.AddAttribute(6, "onchange", EventCallback.Factory.Create(this, changed));
+        if (type == "number") builder.AddAttribute(6, "step", "any");
+        builder.AddAttribute(7, "onchange", EventCallback.Factory.Create(this, changed));
         builder.CloseElement();
     }
 
@@ -105,7 +106,7 @@ public class AdsMaskedInput<T> : AdsInputBase
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         RenderInput(builder, "text", Id, Value, e => ValueChanged.InvokeAsync(Converteix<T>(e.Value)));
-        builder.AddContent(7, CultureSpecificProperties);
+        builder.AddContent(8, CultureSpecificProperties);
     }
 }
 
