@@ -128,6 +128,18 @@ public class ProveidorFormTests : ErpTest
     }
 
     [Fact]
+    public async Task J5_ASupplierOfAnotherCompanyIsNotOpened()
+    {
+        var altra = await Mediator.Send(ProveidorValid() with { CodiEmpresa = 2 });
+        Navegacio.NavigateTo($"/proveidor_form/{altra.Data.Id}");
+
+        var cut = Render<ProveidorFormView>(p => p.Add(v => v.Id, altra.Data.Id));
+
+        cut.WaitForAssertion(() => Assert.EndsWith("/proveidors?reloadSettings=true", Navegacio.Uri));
+        Assert.Null(cut.FindComponent<ProveidorForm>().Instance.Controller.RootModel);
+    }
+
+    [Fact]
     public async Task J6_ACloneStartsWithoutCodeAndNamesAndSavesASecondSupplier()
     {
         var id = await AltaProveidorAsync();
