@@ -117,23 +117,8 @@ namespace MyApp.Proveidors.StdFormPlugin.Controllers
         }
 
 
-        #region DISPOSABLE
-
-        private bool _disposed = false;
-
-        protected virtual void Dispose(bool disposing)
-        {
-            if (!this._disposed)
-            {
-                _disposed = true;
-            }
-        }
-
         public void Dispose()
         {
-            Dispose(true);
-            GC.SuppressFinalize(this);
         }
-        #endregion
     }
 }
