@@ -4,6 +4,7 @@ using Bunit;
 using Microsoft.AspNetCore.Components;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
+using MyApp.BlazorComponents;
 using MyApp.CommonPlugin;
 using MyApp.NavigationPlugin.Abstractions;
 using MyApp.Proveidors.StdFormPlugin.Components;
@@ -117,6 +118,8 @@ public class ProveidorFormTests : ErpTest
         Assert.Equal(("TRF Transferència", "Pagats", "Intracomunitari"), (Triat(cut, "#formapago_combobox"), Triat(cut, "#port_combobox"), Triat(cut, "#classeid_combobox")));
         Assert.Equal(("1 CaixaBank c/c principal", "1 NIF", "CAT Català"), (Triat(cut, "#bancempresa_combobox"), Triat(cut, "#siiid_combobox"), Triat(cut, "#idioma_combobox")));
         Assert.Equal("40000001 Proveïdors nacionals", cut.Find(".ads-compte-selector input").GetAttribute("value"));
+        var ibanSepa = cut.FindComponents<AdsMaskedInput<string>>().Single(c => c.Instance.Id == "codiibannormalitzat_maskedinput").Instance;
+        Assert.Matches($"^{ibanSepa.MaskExpression.Replace(" ", "")}$", ibanSepa.Value);
 
         Camp(cut, "poblacio_textbox").Change("Girona");
         Tria(cut, "#port_combobox", "Deguts");
@@ -125,6 +128,19 @@ public class ProveidorFormTests : ErpTest
 
         var reobert = Obre(id);
         Assert.Equal(("Girona", "Deguts"), (Camp(reobert, "poblacio_textbox").GetAttribute("value"), Triat(reobert, "#port_combobox")));
+    }
+
+    [Fact]
+    public async Task J5_ARefusedChangeStaysInTheForm()
+    {
+        var cut = Obre(await AltaProveidorAsync());
+        Camp(cut, "poblacio_textbox").Change("Girona");
+        Tria(cut, "#bancempresa_combobox", "");
+        Guarda(cut);
+
+        EsperaToast(cut, "Registre invàlid, revisa els camps!");
+        Assert.Equal("Girona", Camp(cut, "poblacio_textbox").GetAttribute("value"));
+        Assert.False(cut.Find("button[name=Guardar]").HasAttribute("disabled"));
     }
 
     [Fact]

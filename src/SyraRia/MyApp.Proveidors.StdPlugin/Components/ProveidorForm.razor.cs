@@ -414,7 +414,7 @@ public partial class ProveidorForm : ProveidorFormBase {
                 content: MaskedInput("numcompta_maskedinput", "([0-9][0-9][0-9][0-9][0-9][0-9][0-9][0-9][0-9][0-9])?", Controller.EditModel.NumCompta, value => Controller.EditModel.NumCompta = value, () => Controller.EditModel.NumCompta));
 
             RenderFormItem(builder, 10, Trad("IBAN SEPA"), 4,
-                content: MaskedInput("codiibannormalitzat_maskedinput", "ES\\d{2} \\d{4} \\d{4} \\d{10}", Controller.EditModel.CodiIbanNormalitzat, value => Controller.EditModel.CodiIbanNormalitzat = value, () => Controller.EditModel.CodiIbanNormalitzat,
+                content: MaskedInput("codiibannormalitzat_maskedinput", "ES\\d{2} \\d{4} \\d{4} \\d{2} \\d{10}", Controller.EditModel.CodiIbanNormalitzat, value => Controller.EditModel.CodiIbanNormalitzat = value, () => Controller.EditModel.CodiIbanNormalitzat,
                     allowIncrementalFiltering: true));
         } else {
             RenderFormItem(builder, 11, Trad("Núm. compta"), 12,

@@ -305,8 +305,11 @@ namespace MyApp.Proveidors.StdFormPlugin.Controllers
             else
             {
                 dbResult = await ModificarModelHandlerAsync();
-                await RefreshModelModificatAsync(EditModel.Id);
-                RefreshRootModel();
+                if (dbResult.Succeeded)
+                {
+                    await RefreshModelModificatAsync(EditModel.Id);
+                    RefreshRootModel();
+                }
             }
 
             // informem del resultat
