@@ -84,11 +84,11 @@ public class ProveidorAddEditModelBuilder : IProveidorAddEditModelBuilder
 
     public ProveidorModel GetModel()
     {
-        var teReg = this._model;
-        teReg.SetIsNew();
-        teReg.SetIsClean();
+        var model = this._model;
+        model.SetIsNew();
+        model.SetIsClean();
         this.Reset();
-        return teReg;
+        return model;
     }
 
 }

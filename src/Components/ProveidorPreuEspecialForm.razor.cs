@@ -16,38 +16,38 @@ namespace MyApp.Proveidors.StdFormPlugin.Components;
 
 public class ProveidorPreuEspecialForm : ProveidorPreuEspecialFormBase
 {
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
     {
-        __builder.AddMarkupContent(0, "<style>\r\n    .dxbl-modal > .dxbl-modal-root > .dxbl-popup {\r\n        max-width: 800px !important;\r\n    }\r\n</style>");
+        builder.AddMarkupContent(0, "<style>\r\n    .dxbl-modal > .dxbl-modal-root > .dxbl-popup {\r\n        max-width: 800px !important;\r\n    }\r\n</style>");
         if (Controller != null && Controller.EditModel != null)
         {
-            __builder.OpenComponent<AdsFormPopup>(1);
-            __builder.AddComponentParameter(2, "Visible", Controller.GetPopupVisible());
-            __builder.AddComponentParameter(3, "HeaderText", Controller.BuscarTrad("Línia de preu especial"));
-            __builder.AddComponentParameter(4, "OnClosing", EventCallback.Factory.Create<PopupClosingEventArgs>(this, Controller.PopupClosingAsync));
-            __builder.AddComponentParameter(5, "OnSaving", EventCallback.Factory.Create<bool>(this, Controller.HandleValidSubmitAsync));
-            __builder.AddAttribute(6, "ChildContent", (RenderFragment)RenderPopupBody);
-            __builder.CloseComponent();
+            builder.OpenComponent<AdsFormPopup>(1);
+            builder.AddComponentParameter(2, "Visible", Controller.GetPopupVisible());
+            builder.AddComponentParameter(3, "HeaderText", Controller.BuscarTrad("Línia de preu especial"));
+            builder.AddComponentParameter(4, "OnClosing", EventCallback.Factory.Create<PopupClosingEventArgs>(this, Controller.PopupClosingAsync));
+            builder.AddComponentParameter(5, "OnSaving", EventCallback.Factory.Create<bool>(this, Controller.HandleValidSubmitAsync));
+            builder.AddAttribute(6, "ChildContent", (RenderFragment)RenderPopupBody);
+            builder.CloseComponent();
 
-            __builder.OpenComponent<AdsMessagePopup>(195);
-            __builder.AddComponentParameter(196, "Visible", Controller.GetTancarPopupVisible());
-            __builder.AddComponentParameter(197, "HeaderText", Controller.BuscarTrad("Tancar"));
-            __builder.AddComponentParameter(198, "BodyText", Controller.BuscarTrad("Hi han canvis sense guardar, està segur que vol sortir?"));
-            __builder.AddComponentParameter(199, "PrimaryText", Controller.BuscarTrad("Si"));
-            __builder.AddComponentParameter(200, "SecondaryText", Controller.BuscarTrad("No"));
-            __builder.AddComponentParameter(201, "OnClickPrimary", EventCallback.Factory.Create<bool>(this, Controller.OnAcceptTancarAsync));
-            __builder.AddComponentParameter(202, "OnClickSecondary", EventCallback.Factory.Create<bool>(this, Controller.OnRejectTancarAsync));
-            __builder.CloseComponent();
+            builder.OpenComponent<AdsMessagePopup>(195);
+            builder.AddComponentParameter(196, "Visible", Controller.GetTancarPopupVisible());
+            builder.AddComponentParameter(197, "HeaderText", Controller.BuscarTrad("Tancar"));
+            builder.AddComponentParameter(198, "BodyText", Controller.BuscarTrad("Hi han canvis sense guardar, està segur que vol sortir?"));
+            builder.AddComponentParameter(199, "PrimaryText", Controller.BuscarTrad("Si"));
+            builder.AddComponentParameter(200, "SecondaryText", Controller.BuscarTrad("No"));
+            builder.AddComponentParameter(201, "OnClickPrimary", EventCallback.Factory.Create<bool>(this, Controller.OnAcceptTancarAsync));
+            builder.AddComponentParameter(202, "OnClickSecondary", EventCallback.Factory.Create<bool>(this, Controller.OnRejectTancarAsync));
+            builder.CloseComponent();
 
-            __builder.OpenComponent<AdsDeleteMessagePopup>(203);
-            __builder.AddComponentParameter(204, "Visible", Controller.MostrarEliminarModelPopupVisible);
-            __builder.AddComponentParameter(205, "HeaderText", Controller.BuscarTrad("Eliminar"));
-            __builder.AddComponentParameter(206, "BodyText", Controller.BuscarTrad("Vol eliminar aquest registre?"));
-            __builder.AddComponentParameter(207, "PrimaryText", Controller.BuscarTrad("Si"));
-            __builder.AddComponentParameter(208, "SecondaryText", Controller.BuscarTrad("No"));
-            __builder.AddComponentParameter(209, "OnClickPrimary", EventCallback.Factory.Create<bool>(this, Controller.OnAcceptEliminarModelAsync));
-            __builder.AddComponentParameter(210, "OnClickSecondary", EventCallback.Factory.Create<bool>(this, Controller.OnRejectEliminarModelAsync));
-            __builder.CloseComponent();
+            builder.OpenComponent<AdsDeleteMessagePopup>(203);
+            builder.AddComponentParameter(204, "Visible", Controller.MostrarEliminarModelPopupVisible);
+            builder.AddComponentParameter(205, "HeaderText", Controller.BuscarTrad("Eliminar"));
+            builder.AddComponentParameter(206, "BodyText", Controller.BuscarTrad("Vol eliminar aquest registre?"));
+            builder.AddComponentParameter(207, "PrimaryText", Controller.BuscarTrad("Si"));
+            builder.AddComponentParameter(208, "SecondaryText", Controller.BuscarTrad("No"));
+            builder.AddComponentParameter(209, "OnClickPrimary", EventCallback.Factory.Create<bool>(this, Controller.OnAcceptEliminarModelAsync));
+            builder.AddComponentParameter(210, "OnClickSecondary", EventCallback.Factory.Create<bool>(this, Controller.OnRejectEliminarModelAsync));
+            builder.CloseComponent();
         }
     }
 

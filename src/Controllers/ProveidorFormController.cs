@@ -130,7 +130,7 @@ namespace MyApp.Proveidors.StdFormPlugin.Controllers
 
         public async Task<bool> ValidaRegistreExisteixPerSessioAsync(Guid id)
         {
-            return await _facade.ValiadRegistreExisteixPerSessioAsync(id);
+            return await _facade.ValidaRegistreExisteixPerSessioAsync(id);
         }
 
         public async Task InitFormAsync(Common.Enums.FormAction formAction, Guid id)

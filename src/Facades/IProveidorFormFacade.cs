@@ -22,7 +22,7 @@ public interface IProveidorFormFacade :
      IEliminarFormFacade<EliminarProveidorRes, ProveidorModel>
 {
     // Metodes del Facade
-    Task<bool> ValiadRegistreExisteixPerSessioAsync(Guid id);
+    Task<bool> ValidaRegistreExisteixPerSessioAsync(Guid id);
 
     Task<ProveidorModel> InitAltaModelAsync();
 

@@ -75,7 +75,7 @@ public class ProveidorFormFacade : BaseFacade, IProveidorFormFacade
         _obtenirIdiomesSvc = obtenirIdiomesSvc ?? throw new ArgumentNullException("IdiomesSvc not injected!");
     }
 
-    public async Task<bool> ValiadRegistreExisteixPerSessioAsync(Guid id)
+    public async Task<bool> ValidaRegistreExisteixPerSessioAsync(Guid id)
     {
         return await _obtenirProveidorsSvc.GetRegistreExisteixPerSessioAsync(sessioDto.CodiEmpresa, id, new CancellationToken());
     }

@@ -53,11 +53,11 @@ public class ObtenirProveidorPreuEspecialClonarReqHandler : SingleReqHandlerBase
     {
         ProveidorPreuEspecialModel? model = null;
 
-        var ProveidorPreuEspecial = await ctx.Set<ProveidorPreuEspecial>().Where(new GetProveidorPreuEspecialSpc(req.CodiEmpresa, req.CodiProveidor, req.CodiArticle, req.NumReg).ToExpression()).FirstOrDefaultAsync(cancellationToken);
+        var proveidorPreuEspecial = await ctx.Set<ProveidorPreuEspecial>().Where(new GetProveidorPreuEspecialSpc(req.CodiEmpresa, req.CodiProveidor, req.CodiArticle, req.NumReg).ToExpression()).FirstOrDefaultAsync(cancellationToken);
 
-        if (ProveidorPreuEspecial is not null)
+        if (proveidorPreuEspecial is not null)
         {
-            model = _mapper.Map<ProveidorPreuEspecialModel>(ProveidorPreuEspecial);
+            model = _mapper.Map<ProveidorPreuEspecialModel>(proveidorPreuEspecial);
             model.Id = Guid.Empty;
         }
 

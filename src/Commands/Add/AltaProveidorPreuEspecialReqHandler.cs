@@ -56,12 +56,12 @@ internal class AltaProveidorPreuEspecialReqHandler
             return await FailedResponseAsync(-1);
         }
 
-        var Proveidor= await ctx.FindAsync<Domain.Entities.Proveidor>(req.CodiEmpresa,req.CodiProveidor);
+        var proveidor= await ctx.FindAsync<Domain.Entities.Proveidor>(req.CodiEmpresa,req.CodiProveidor);
         
-        if(Proveidor is null)
+        if(proveidor is null)
             return await FailedResponseAsync(DbIResult);
 
-        registre= CreaPreuEspecial(Proveidor, req);
+        registre= CreaPreuEspecial(proveidor, req);
 
         DbIResult= await ctx.SaveChangesAsync(cancellationToken);
 
@@ -76,8 +76,8 @@ internal class AltaProveidorPreuEspecialReqHandler
     }
         
 
-    private ProveidorPreuEspecial CreaPreuEspecial(Domain.Entities.Proveidor Proveidor, AltaProveidorPreuEspecialReq cmd)
-        => Proveidor.AfegirPreuEspecial(Guid.NewGuid(), cmd.CodiArticle, cmd.ArticleProveidor, cmd.Preu, cmd.DteUnit, cmd.PorDte1, cmd.PorDte2, cmd.DataIni, cmd.DataFin);
+    private ProveidorPreuEspecial CreaPreuEspecial(Domain.Entities.Proveidor proveidor, AltaProveidorPreuEspecialReq cmd)
+        => proveidor.AfegirPreuEspecial(Guid.NewGuid(), cmd.CodiArticle, cmd.ArticleProveidor, cmd.Preu, cmd.DteUnit, cmd.PorDte1, cmd.PorDte2, cmd.DataIni, cmd.DataFin);
 
     public override AltaProveidorPreuEspecialRes CreateSuccedResponse(string message)
         => new AltaProveidorPreuEspecialRes{

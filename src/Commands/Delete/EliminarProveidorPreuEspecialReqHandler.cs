@@ -58,13 +58,13 @@ internal class EliminarProveidorPreuEspecialReqHandler
             return await FailedResponseAsync(-1);
         }
 
-        var Proveidor= await ctx.FindAsync<Domain.Entities.Proveidor>(req.CodiEmpresa,req.CodiProveidor);
+        var proveidor= await ctx.FindAsync<Domain.Entities.Proveidor>(req.CodiEmpresa,req.CodiProveidor);
 
-        if(Proveidor is null)
+        if(proveidor is null)
             return await FailedResponseAsync(DbIResult);
 
 
-        Proveidor.EliminarPreuEspecial(req.CodiArticle,req.NumReg);
+        proveidor.EliminarPreuEspecial(req.CodiArticle,req.NumReg);
 
         DbIResult = await ctx.SaveChangesAsync(cancellationToken);
 

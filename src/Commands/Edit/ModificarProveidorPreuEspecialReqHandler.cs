@@ -55,12 +55,12 @@ internal class ModificarProveidorPreuEspecialReqHandler
             return await FailedResponseAsync(-1);
         }
 
-        var Proveidor= await ctx.FindAsync<Domain.Entities.Proveidor>(req.CodiEmpresa,req.CodiProveidor);
+        var proveidor= await ctx.FindAsync<Domain.Entities.Proveidor>(req.CodiEmpresa,req.CodiProveidor);
 
-        if(Proveidor is null)
+        if(proveidor is null)
             return await FailedResponseAsync(DbIResult);
 
-        ModificarPreuEspecial(Proveidor, req);
+        ModificarPreuEspecial(proveidor, req);
         
         DbIResult = await ctx.SaveChangesAsync(cancellationToken);
 
@@ -86,6 +86,6 @@ internal class ModificarProveidorPreuEspecialReqHandler
     public override void LogError(Exception ex, string message)
     => _logger.LogError(ex, message);
 
-    private Domain.Entities.ProveidorPreuEspecial ModificarPreuEspecial(Domain.Entities.Proveidor Proveidor, ModificarProveidorPreuEspecialReq cmd)
-    { return Proveidor.ModificarPreuEspecial(cmd.CodiArticle, cmd.NumReg, cmd.ArticleProveidor, cmd.Preu, cmd.DteUnit, cmd.PorDte1, cmd.PorDte2, cmd.DataIni, cmd.DataFin);  }
+    private Domain.Entities.ProveidorPreuEspecial ModificarPreuEspecial(Domain.Entities.Proveidor proveidor, ModificarProveidorPreuEspecialReq cmd)
+    { return proveidor.ModificarPreuEspecial(cmd.CodiArticle, cmd.NumReg, cmd.ArticleProveidor, cmd.Preu, cmd.DteUnit, cmd.PorDte1, cmd.PorDte2, cmd.DataIni, cmd.DataFin);  }
 }

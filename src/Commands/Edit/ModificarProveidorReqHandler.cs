@@ -55,12 +55,12 @@ internal class ModificarProveidorReqHandler
             return await FailedResponseAsync(-1);
         }
 
-        var ofertaVenta= await ctx.FindAsync<Proveidor>(req.CodiEmpresa,req.CodiProveidor);
+        var proveidor= await ctx.FindAsync<Proveidor>(req.CodiEmpresa,req.CodiProveidor);
 
-        if(ofertaVenta is null)
+        if(proveidor is null)
             return await FailedResponseAsync(DbIResult);
 
-        ModificarProveidor(ofertaVenta, req);
+        ModificarProveidor(proveidor, req);
         
         DbIResult = await ctx.SaveChangesAsync(cancellationToken);
 

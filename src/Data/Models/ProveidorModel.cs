@@ -124,11 +124,11 @@ public class ProveidorModel : BaseModel
         set => SetField(ref email, value);
     }
 
-    private PortsEnum codiPorts = PortsEnum.Service;
+    private PortsEnum codiPort = PortsEnum.Service;
     public PortsEnum CodiPort
     {
-        get => codiPorts;
-        set => SetField(ref codiPorts, value);
+        get => codiPort;
+        set => SetField(ref codiPort, value);
     }
 
     private int codiCreditor;

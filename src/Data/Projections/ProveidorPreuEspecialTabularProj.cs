@@ -15,16 +15,16 @@ public class ProveidorPreuEspecialTabularProj : IProveidorPreuEspecialTabularPro
     public async Task<Expression<Func<ProveidorPreuEspecial,ObtenirProveidorPreuEspecialTabularRes>>> GetToDtoDataAsync(IDbCtxWrapper ctx) {
         
         await Task.CompletedTask;
-        return dto => new ObtenirProveidorPreuEspecialTabularRes {
-            CodiEmpresa = dto.CodiEmpresa,
-            CodiProveidor = dto.CodiProveidor,
-            CodiArticle = dto.CodiArticle,
-            Descripcio = dto.Article.NomArticle,
-            NumReg = dto.NumReg,
-            ArticleProveidor = dto.ArticleProveidor,
-            Preu = dto.Preu,
-            Dataini = dto.DataIni,
-            Datafin = dto.DataFin
+        return entitat => new ObtenirProveidorPreuEspecialTabularRes {
+            CodiEmpresa = entitat.CodiEmpresa,
+            CodiProveidor = entitat.CodiProveidor,
+            CodiArticle = entitat.CodiArticle,
+            Descripcio = entitat.Article.NomArticle,
+            NumReg = entitat.NumReg,
+            ArticleProveidor = entitat.ArticleProveidor,
+            Preu = entitat.Preu,
+            Dataini = entitat.DataIni,
+            Datafin = entitat.DataFin
 };
     }
 }
