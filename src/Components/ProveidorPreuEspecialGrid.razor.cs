@@ -68,7 +68,7 @@ public class ProveidorPreuEspecialGrid : ProveidorPreuEspecialGridBase
     {
         //Grid
         builder.OpenComponent<AdsGrid>(0);
-        builder.AddComponentParameter(1, "Data", (object)Controller.DataSource);
+        builder.AddComponentParameter(1, "Data", Controller.DataSource);
         builder.AddComponentParameter(2, "KeyFieldNames", Controller.KeyFieldNames);
         builder.AddComponentParameter(3, "CssClass", "mt-1");
         builder.AddAttribute(4, "Columns", (RenderFragment)RenderColumns);
