@@ -5,7 +5,7 @@ using MyApp.Proveidors.StdFormPlugin.Data.Requests;
 
 namespace MyApp.Proveidors.StdFormPlugin.Tests;
 
-// J1: the host's container loads PluginModule.
+// The host's container loads PluginModule.
 public class PluginContainerTests : ErpTest
 {
     [Fact]

@@ -7,7 +7,7 @@ using MyApp.Proveidors.StdFormPlugin.Data.Requests;
 
 namespace MyApp.Proveidors.StdFormPlugin.Tests;
 
-// Data side of J11-J17: the special-price requests through IMediator, and the host's queries the form reads.
+// Data side of the special-price jobs: their requests through IMediator, and the host's queries the form reads.
 public class PreuEspecialRequestsTests : ErpTest
 {
     [Fact]

@@ -11,7 +11,7 @@ using MyApp.Proveidors.StdFormPlugin.Pages;
 
 namespace MyApp.Proveidors.StdFormPlugin.Tests;
 
-// J11-J17: the special prices on the supplier's tab and on the article's page.
+// The special prices on the supplier's tab and on the article's page.
 public class PreusEspecialsTests : ErpTest
 {
     private async Task<IRenderedComponent<ProveidorFormView>> ObreTabAsync(params string[] articles)
@@ -54,7 +54,7 @@ public class PreusEspecialsTests : ErpTest
     }
 
     [Fact]
-    public async Task J11_TheTabListsTheSuppliersPrices()
+    public async Task TheTabListsTheSuppliersPrices()
     {
         var cut = await ObreTabAsync("CARGOL", "TACO");
 
@@ -64,7 +64,7 @@ public class PreusEspecialsTests : ErpTest
     }
 
     [Fact]
-    public async Task J12_NouAddsAPriceAndTheSameArticleGetsTheNextNumReg()
+    public async Task NouAddsAPriceAndTheSameArticleGetsTheNextNumReg()
     {
         var cut = await ObreTabAsync("CARGOL");
 
@@ -83,7 +83,7 @@ public class PreusEspecialsTests : ErpTest
     }
 
     [Fact]
-    public async Task J13_AnInvalidPriceIsRefusedWithItsMessages()
+    public async Task AnInvalidPriceIsRefusedWithItsMessages()
     {
         var cut = await ObreTabAsync();
 
@@ -101,7 +101,7 @@ public class PreusEspecialsTests : ErpTest
     }
 
     [Fact]
-    public async Task J14_EditarShowsTheStoredValuesAndSavesAChange()
+    public async Task EditarShowsTheStoredValuesAndSavesAChange()
     {
         var cut = await ObreTabAsync("CARGOL");
 
@@ -118,7 +118,7 @@ public class PreusEspecialsTests : ErpTest
     }
 
     [Fact]
-    public async Task J15_ClonarSavesACopyAsANewPrice()
+    public async Task ClonarSavesACopyAsANewPrice()
     {
         var cut = await ObreTabAsync("CARGOL");
 
@@ -133,7 +133,7 @@ public class PreusEspecialsTests : ErpTest
     }
 
     [Fact]
-    public async Task J16_APriceIsDeletedFromTheGridAndFromThePopup()
+    public async Task APriceIsDeletedFromTheGridAndFromThePopup()
     {
         var cut = await ObreTabAsync("CARGOL", "TACO");
 
@@ -151,7 +151,7 @@ public class PreusEspecialsTests : ErpTest
     }
 
     [Fact]
-    public async Task J17_TheArticlePageListsEverySuppliersPriceAndEditsOne()
+    public async Task TheArticlePageListsEverySuppliersPriceAndEditsOne()
     {
         await AltaProveidorAsync();
         await AltaProveidorAsync(102);

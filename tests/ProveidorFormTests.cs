@@ -12,7 +12,7 @@ using MyApp.Proveidors.StdFormPlugin.Pages;
 
 namespace MyApp.Proveidors.StdFormPlugin.Tests;
 
-// J2-J10: the supplier form as the host serves it.
+// The supplier form as the host serves it.
 public class ProveidorFormTests : ErpTest
 {
     private NavigationManager Navegacio => Services.GetRequiredService<NavigationManager>();
@@ -45,7 +45,7 @@ public class ProveidorFormTests : ErpTest
     private int Proveidors() { using var db = Db(); return db.Proveidors.Count(); }
 
     [Fact]
-    public async Task J2_TheMenuEntryOpensAnEmptyForm()
+    public async Task TheMenuEntryOpensAnEmptyForm()
     {
         var items = new List<NavigationItem>();
         foreach (var plugin in Services.GetRequiredService<GenericPluginProvider<INavigationPlugin>>().GetPlugins())
@@ -62,7 +62,7 @@ public class ProveidorFormTests : ErpTest
     }
 
     [Fact]
-    public void J3_ANewSupplierIsSavedAndTheFormTurnsToModify()
+    public void ANewSupplierIsSavedAndTheFormTurnsToModify()
     {
         var cut = Obre();
         Assert.Equal(("ES Espanya", "EUR Euro", "CAT Català"), (Triat(cut, "#pais_combobox"), Triat(cut, "#moneda_combobox"), Triat(cut, "#idioma_combobox")));
@@ -93,7 +93,7 @@ public class ProveidorFormTests : ErpTest
     }
 
     [Fact]
-    public void J4_AnInvalidSupplierIsRefusedWithItsMessages()
+    public void AnInvalidSupplierIsRefusedWithItsMessages()
     {
         var cut = Obre();
         Camp(cut, "raosocial_textbox").Change("Ferreteria Pi");
@@ -110,7 +110,7 @@ public class ProveidorFormTests : ErpTest
     }
 
     [Fact]
-    public async Task J5_AStoredSupplierShowsItsValuesAndKeepsAChange()
+    public async Task AStoredSupplierShowsItsValuesAndKeepsAChange()
     {
         var id = await AltaProveidorAsync();
         var cut = Obre(id);
@@ -131,7 +131,7 @@ public class ProveidorFormTests : ErpTest
     }
 
     [Fact]
-    public async Task J5_ARefusedChangeStaysInTheForm()
+    public async Task ARefusedChangeStaysInTheForm()
     {
         var cut = Obre(await AltaProveidorAsync());
         Camp(cut, "poblacio_textbox").Change("Girona");
@@ -144,7 +144,7 @@ public class ProveidorFormTests : ErpTest
     }
 
     [Fact]
-    public async Task J5_ASupplierOfAnotherCompanyIsNotOpened()
+    public async Task ASupplierOfAnotherCompanyIsNotOpened()
     {
         var altra = await Mediator.Send(ProveidorValid() with { CodiEmpresa = 2 });
         Navegacio.NavigateTo($"/proveidor_form/{altra.Data.Id}");
@@ -156,7 +156,7 @@ public class ProveidorFormTests : ErpTest
     }
 
     [Fact]
-    public async Task J6_ACloneStartsWithoutCodeAndNamesAndSavesASecondSupplier()
+    public async Task ACloneStartsWithoutCodeAndNamesAndSavesASecondSupplier()
     {
         var id = await AltaProveidorAsync();
         var cut = Obre(id, "?clone=true");
@@ -173,7 +173,7 @@ public class ProveidorFormTests : ErpTest
     }
 
     [Fact]
-    public async Task J7_EliminarAsksThenRemovesTheSupplierAndGoesBackToTheList()
+    public async Task EliminarAsksThenRemovesTheSupplierAndGoesBackToTheList()
     {
         var id = await AltaProveidorAsync();
         var cut = Obre(id);
@@ -186,7 +186,7 @@ public class ProveidorFormTests : ErpTest
     }
 
     [Fact]
-    public async Task J8_TancarAsksOnlyWhenThereAreUnsavedChanges()
+    public async Task TancarAsksOnlyWhenThereAreUnsavedChanges()
     {
         var id = await AltaProveidorAsync();
         var cut = Obre(id);
@@ -208,7 +208,7 @@ public class ProveidorFormTests : ErpTest
     }
 
     [Fact]
-    public async Task J9_TheSiiFieldShowsOnlyWhileParameter400IsS()
+    public async Task TheSiiFieldShowsOnlyWhileParameter400IsS()
     {
         Assert.NotEmpty(Obre().FindAll("#siiid_combobox"));
 
@@ -219,7 +219,7 @@ public class ProveidorFormTests : ErpTest
     }
 
     [Fact]
-    public void J10_CombosListTheirRowsAndFillTheFieldsThatDependOnThem()
+    public void CombosListTheirRowsAndFillTheFieldsThatDependOnThem()
     {
         var cut = Obre();
         Assert.Equal(new[] { "", "COMP Comptat", "DOMI Rebut domiciliat", "TRF Transferència" }, cut.FindAll("#formapago_combobox option").Select(o => o.TextContent));

@@ -7,7 +7,7 @@ using MyApp.Proveidors.StdFormPlugin.Facades;
 
 namespace MyApp.Proveidors.StdFormPlugin.Tests;
 
-// Data side of J3-J7: the supplier requests through IMediator.
+// Data side of the supplier form: its requests through IMediator.
 public class ProveidorRequestsTests : ErpTest
 {
     [Fact]
