@@ -4,6 +4,7 @@ using Bunit;
 using MediatR;
 using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.Extensions.DependencyInjection;
 using MyApp.Common.Enums;
 using MyApp.CompositionRoot.DependencyInjection;
@@ -36,7 +37,12 @@ public abstract class ErpTest : BunitContext
         });
     }
 
-    private DbContextOptions<ExtendedAppDbContext> Opcions => new DbContextOptionsBuilder<ExtendedAppDbContext>().UseSqlite(_connexio).Options;
+    private DbContextOptions<ExtendedAppDbContext> Opcions => new DbContextOptionsBuilder<ExtendedAppDbContext>().UseSqlite(_connexio)
+        .LogTo((id, _) => id == CoreEventId.ContextInitialized || id == CoreEventId.ContextDisposed,
+               e => ContextsOberts += e.EventId == CoreEventId.ContextInitialized ? 1 : -1).Options;
+
+    // The contexts in use that nobody has disposed yet.
+    protected int ContextsOberts { get; private set; }
 
     protected ExtendedAppDbContext Db() => new(Opcions);
 

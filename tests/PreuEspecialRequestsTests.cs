@@ -94,11 +94,13 @@ public class PreuEspecialRequestsTests : ErpTest
         await Mediator.Send(PreuValid("TACO"));
 
         var files = (await Mediator.Send(new ObtenirProveidorPreuEspecialsPerArticleFormTabTabularReq { CodiEmpresa = CodiEmpresa, IdArticle = IdCargol })).Data.ToList();
+        var oberts = ContextsOberts;
         var desconegut = await Mediator.Send(new ObtenirProveidorPreuEspecialsPerArticleFormTabTabularReq { CodiEmpresa = CodiEmpresa, IdArticle = Guid.NewGuid() });
 
         Assert.Equal(new[] { 101, 102 }, files.Select(f => f.CodiProveidor).OrderBy(c => c));
         Assert.All(files, f => Assert.Equal("Ferreteria Pi SL", f.NomProveidor));
         Assert.False(desconegut.Succeeded);
+        Assert.Equal(oberts, ContextsOberts);
     }
 
     [Fact]

@@ -136,10 +136,12 @@ public class PreusEspecialsTests : ErpTest
     public async Task APriceIsDeletedFromTheGridAndFromThePopup()
     {
         var cut = await ObreTabAsync("CARGOL", "TACO");
+        var origen = cut.FindComponent<ProveidorPreuEspecialGrid>().Instance.Controller.DataSource;
 
         Boto(cut, "TACO", "tt-delete-model").Click();
         cut.Find(".ads-message-popup button[name=primary]").Click();
         cut.WaitForAssertion(() => Assert.Single(Files(cut)));
+        Assert.Null(origen.QueryableSource);
 
         Boto(cut, "CARGOL", "tt-edit-model").Click();
         cut.WaitForElement(".ads-form-popup button[name=Eliminar]:not([disabled])").Click();
@@ -165,10 +167,12 @@ public class PreusEspecialsTests : ErpTest
 
         cut.WaitForAssertion(() => Assert.Equal(2, Files(cut).Count));
         Assert.All(Files(cut), f => Assert.Contains("Ferreteria Pi SL|REF-CARGOL", f));
+        var origen = cut.FindComponent<ProveidorPreuEspecialGridTabFragmentForArticle>().Instance.Controller.DataSource;
         Boto(cut, "102", "tt-edit-model").Click();
         cut.WaitForElement("input[name=articleproveidor_textedit]").Change("REF-102");
         GuardaIEspera(cut, "Operació realitzada correctament.");
         Tanca(cut);
         cut.WaitForAssertion(() => Assert.Contains(Files(cut), f => f.StartsWith("102|Ferreteria Pi SL|REF-102")));
+        Assert.Null(origen.QueryableSource);
     }
 }

@@ -75,6 +75,7 @@ namespace MyApp.Proveidors.StdFormPlugin.Controllers
             IQueryable<ObtenirProveidorPreuEspecialTabularRes> data = await _facade.LoadDataSourceAsync(
                 RootModel.PkeysDto.CodiEmpresa,
                 RootModel.PkeysDto.CodiProveidor);
+            DataSource?.Dispose();
             DataSource = new EntityInstantFeedbackSource(e =>
             {
                 e.KeyExpression = String.Join(";", KeyFieldNames);
@@ -262,6 +263,7 @@ namespace MyApp.Proveidors.StdFormPlugin.Controllers
                 if (disposing)
                 {
                     // Dispose managed resources.
+                    DataSource?.Dispose();
                 }
 
                 // Note disposing has been done.

@@ -53,6 +53,7 @@ namespace MyApp.Proveidors.StdFormPlugin.Controllers
         {
             IsLoadingGrid = true;
             IQueryable<ObtenirProveidorPreuEspecialPerArticleFormTabTabularRes> data = await _facade.LoadDataSourceAsync(IdArticle);
+            DataSource?.Dispose();
             DataSource = new EntityInstantFeedbackSource(e =>
             {
                 e.KeyExpression = String.Join(";", KeyFieldNames);
@@ -119,6 +120,7 @@ namespace MyApp.Proveidors.StdFormPlugin.Controllers
 
         public void Dispose()
         {
+            DataSource?.Dispose();
         }
     }
 }

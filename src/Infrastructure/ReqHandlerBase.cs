@@ -23,7 +23,7 @@ public abstract class ReqHandlerBase<TReq, TData>
 
     public int DbIResult { get; set; }
 
-    // A queryable answer is read after the handler returns, so its context must stay open.
+    // A queryable answer is read after the handler returns, so its context must stay open (a failed one carries none).
     protected virtual bool DisposeContext => true;
 
     public async Task<Result<TData>> ExecuteHandlerAsync(
@@ -33,10 +33,11 @@ public abstract class ReqHandlerBase<TReq, TData>
         CancellationToken cancellationToken)
     {
         var ctx = _dbCtxWrapperFactory.Create();
+        Result<TData>? result = null;
         try
         {
             await using var tx = await ctx.BeginTransactionAsync(isolationLevel, cancellationToken);
-            return await handleDelegate(req, ctx, tx, cancellationToken);
+            return result = await handleDelegate(req, ctx, tx, cancellationToken);
         }
         catch (Exception ex)
         {
@@ -45,7 +46,7 @@ public abstract class ReqHandlerBase<TReq, TData>
         }
         finally
         {
-            if (DisposeContext) ctx.Dispose();
+            if (DisposeContext || result?.Succeeded != true) ctx.Dispose();
         }
     }
 

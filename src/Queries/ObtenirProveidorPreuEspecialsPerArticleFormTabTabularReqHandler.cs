@@ -61,7 +61,7 @@ public class ObtenirProveidorPreuEspecialsPerArticleFormTabTabularReqHandler : Q
                         .Where(new GetProveidorPreusEspecialsPerArticleSpc(req.CodiEmpresa, article.CodiArticle).ToExpression())
                         .Select(projectionExpr)
                         .Cast<ObtenirProveidorPreuEspecialPerArticleFormTabTabularRes>()
-                        .OrderBy(c => c.CodiArticle);
+                        .OrderBy(c => c.CodiProveidor).ThenBy(c => c.NumReg);
 
 
         return await SuccedResponseAsync(result);

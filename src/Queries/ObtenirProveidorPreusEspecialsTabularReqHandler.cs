@@ -57,7 +57,7 @@ public class ObtenirProveidorPreusEspecialsTabularReqHandler : QueryableReqHandl
                         .Where(new GetPreusEspecialsProveidorSpc(req.CodiEmpresa, req.CodiProveidor).ToExpression())
                         .Select(projectionExpr)
                         .Cast<ObtenirProveidorPreuEspecialTabularRes>()
-                        .OrderBy(c => c.NumReg);
+                        .OrderBy(c => c.NumReg).ThenBy(c => c.CodiArticle);
 
 
         return await SuccedResponseAsync(result);

@@ -49,7 +49,7 @@ namespace DevExpress.Data.Linq
         public IQueryable QueryableSource { get; set; }
     }
 
-    public class EntityInstantFeedbackSource
+    public class EntityInstantFeedbackSource : IDisposable
     {
         public EntityInstantFeedbackSource(Action<GetQueryableEventArgs> getQueryable)
         {
@@ -60,6 +60,9 @@ namespace DevExpress.Data.Linq
         }
 
         public string KeyExpression { get; }
-        public IQueryable QueryableSource { get; }
+        public IQueryable QueryableSource { get; private set; }
+
+        // The source lets its queryable go when it is disposed.
+        public void Dispose() => QueryableSource = null;
     }
 }
